@@ -1,16 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum Rooli
-{
-    murhaaja,
-    kuski,
-    tarkkailija,
-    muskelit,
-    syotti,
-    aivot,
-}
-
 [System.Serializable]
 public class Tehtava
 {
