@@ -18,7 +18,7 @@ public class ExampleScene
     public Hiiri hiiri;
     public TehtavaSelit tehtava;
     public Camera camera;
-    public GameObject lookTV, waitList, card;
+    public GameObject lookTV, waitList;
 
     /// <summary>Builds the scene on an empty engine; its first frame loads it.</summary>
     public ExampleScene()
@@ -35,7 +35,7 @@ public class ExampleScene
         prefabs.SetActive(false);
         GameObject label = Node("PlayerLabel", prefabs);
         label.AddComponent<Text>();
-        card = Node("HilluvaKortti", prefabs);
+        GameObject card = Node("HilluvaKortti", prefabs);
         card.AddComponent<HilluvaKortti>();
         KorttiVisu visu = card.AddComponent<KorttiVisu>();
         visu.failsafe = new Texture { name = "failsafe" };
