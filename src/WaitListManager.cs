@@ -31,9 +31,7 @@ public class WaitListManager : MonoBehaviour {
         // Removes labels past the player count. i-- offsets RemoveAt so the loop checks the same
         // index again.
         for (; i < labels.Count; i++) {
-            // This destroys the Text component, not its GameObject, so the emptied object stays in
-            // the hierarchy.
-            Destroy(labels[i]);
+            Destroy(labels[i].gameObject);
             labels.RemoveAt(i--);
         }
     }

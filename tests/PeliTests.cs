@@ -19,6 +19,7 @@ public class PeliTests
 
         poyta.Laheta(Poyta.Viesti("player-removed", "", Kolme.Replace(",{'index':'2','name':'Cecilia'}", "")));
         Assert.Equal(new[] { "Anna", "Bob" }, poyta.Tekstit(poyta.scene.waitList));
+        Assert.Equal(2, poyta.scene.waitList.transform.Cast<Transform>().Count());
     }
 
     [Fact]
