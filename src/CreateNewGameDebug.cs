@@ -24,6 +24,10 @@ public class CreateNewGameDebug : MonoBehaviour {
         yield return req.SendWebRequest();
 
         Debug.Log("new game" + req.error);
+        if (req.error != null) {
+            button.interactable = true;
+            yield break;
+        }
         label.text = "KOODI: " + req.downloadHandler.text;
         username.text = "Testipelaaja";
         gameId.text = req.downloadHandler.text;
