@@ -90,7 +90,7 @@ public class Hiiri : MonoBehaviour
             Peli.vasenYla.x,
             Peli.vasenYla.y,
             Peli.keskiPiste.x,
-            Peli.keskiPiste.x);
+            Peli.keskiPiste.y);
 
         float p = Screen.width;
         DrawRect(
