@@ -13,12 +13,12 @@ public class KortinKuva
     /// <summary>
     /// Shared by every KortinKuva, so each read of kuva advances one counter for all card types.
     /// </summary>
-    static int lol = 0;
+    static int laskuri = 0;
 
     /// <summary>
     /// Cycles through the textures; throws if kuvat is empty.
     /// </summary>
-    public Texture kuva { get { return kuvat[lol++ % kuvat.Length]; } }
+    public Texture kuva { get { return kuvat[laskuri++ % kuvat.Length]; } }
 }
 
 public class Data
