@@ -23,12 +23,12 @@ public class KortinKuva
 
 public class Data
 {
-    public static Kombot ainio = null;
+    public static Kombot ainoa = null;
 }
 
 public class Kombot: MonoBehaviour
 {
-    public static Kombot ainio = null;
+    public static Kombot ainoa = null;
 
     public List<KortinKuva> korttienKuvat;
     public List<Tehtava> tehtavat;
@@ -39,8 +39,8 @@ public class Kombot: MonoBehaviour
     private void Awake()
     {
         BlackBoard.Kombot = this;
-        ainio = this;
-        Data.ainio = this;
+        ainoa = this;
+        Data.ainoa = this;
 
         // The list from the Inspector is always thrown away, so the check below always passes and
         // the hard-coded missions are used.

@@ -12,7 +12,7 @@ public class KorttiVisu : MonoBehaviour
     /// </summary>
     public void Ole(Kortti k)
     {
-        KortinKuva found = Kombot.ainio.korttienKuvat.Find(kortti => kortti.kortti == k.nimi);
+        KortinKuva found = Kombot.ainoa.korttienKuvat.Find(kortti => kortti.kortti == k.nimi);
 
         GetComponent<MeshRenderer>().material.mainTexture = found != null ? found.kuva : failsafe;
         // Text is empty both when showText is off and when no entry is found.
