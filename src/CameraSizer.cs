@@ -10,7 +10,7 @@ public class CameraSizer : MonoBehaviour {
     {
         // Half of height/width; for 1080x1920 portrait this gives 0.889, so visible height is
         // 1.778 units and width 1.0.
-        GetComponent<Camera>().orthographicSize = (float)Screen.height / (float)Screen.width / 2f;
+        GetComponent<Camera>().orthographicSize = (float)Screen.height / Screen.width / 2f;
     }
 
 }

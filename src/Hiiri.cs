@@ -92,7 +92,6 @@ public class Hiiri : MonoBehaviour
             Peli.keskiPiste.x,
             Peli.keskiPiste.y);
 
-        float p = Screen.width;
         DrawRect(
             hiirenPaikka.x,
             hiirenPaikka.y,

@@ -108,7 +108,6 @@ public class HilluvaKortti : MonoBehaviour
 
     public static void PoistaKortti(Kortti k, Sijainti sijainti)
     {
-        HilluvaKortti ua;
     }
 
     /// <summary>
