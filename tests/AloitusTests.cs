@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-3: a new game, joining, and a connection error.</summary>
+/// <summary>A new game, joining, and a connection error.</summary>
 public class AloitusTests
 {
     [Fact]

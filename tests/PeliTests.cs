@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 4-9: the lobby, the buttons, the screens, trading, the mission panel, the labels
+/// <summary>The lobby, the buttons, the screens, trading, the mission panel, the labels
 /// and the cards' visuals.</summary>
 public class PeliTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on: item and role names, seating, and the finger's slot.</summary>
+/// <summary>The rules the play rests on: item and role names, seating, and the finger's slot.</summary>
 public class SaannotTests
 {
     static Card C(string type, string index) => new Card { type = type, index = index };
